@@ -45,7 +45,7 @@ namespace CashBook
         {
             if (scon == null)//Connection yaratıldı mı? yoksa
             {
-                if (!File.Exists(AppPath + @"\mks.sdf"))
+                if (!File.Exists(AppPath + @"\cymenex.sdf"))
                 {
                     MessageBox.Show("İşlem gerçekleştirilemedi. Veri Tabanı Dosyası Bulunamadı!");
                     return false;

@@ -5,6 +5,8 @@ using System.Windows.Forms;
 using System.Data;
 using System.Data.SqlServerCe;
 using System.IO;
+using System.Security;
+using System.Collections.Generic;
 
 namespace CashBook
 {
@@ -676,13 +678,13 @@ namespace CashBook
 					orderby = "ISLTUR";
 					break;
 				case 3:
-					orderby = "GETYP";
+					orderby = "GETYPE";
 					break;
 				case 4:
 					orderby  = "GELIR";
 					break;
 				case 5:
-					orderby = "GITYP";
+					orderby = "GITYPE";
 					break;
 				case 6:
 					orderby = "GIDER";
@@ -694,7 +696,17 @@ namespace CashBook
 			DataTable tt = new DataTable();
 			object[,] ob = new object[1,1];
 			int cr=0;
-			StreamWriter f = new StreamWriter("test.htm");
+			// Gruplamada önce grup alanına, sonra sıralama alanına göre sıralanır
+			string[] groups = {"","ISLTUR","KTAR","GETYPE","GITYPE"};
+			string[] currencies = {"YTL","EURO","USD"};
+			string group = groups[cbGroupBy.SelectedIndex];
+			string lastTitle = "";
+			if(group != "")
+			{
+				orderby = group+", "+orderby;
+			}
+			string[] ext = {"htm","csv","xml"};
+			StreamWriter f = new StreamWriter("test."+ext[cbRtype.SelectedIndex]);
 			if(cbRtype.SelectedIndex == 0)
 			{
 				f.WriteLine("<head>");
@@ -704,108 +716,151 @@ namespace CashBook
 				f.WriteLine("</head>");
 				f.WriteLine("<body>");
 				f.WriteLine("<table border=\"1\">");
-				f.WriteLine("<tr>");
+			}
+			else if(cbRtype.SelectedIndex == 2)
+			{
+				f.WriteLine("<?xml version=\"1.0\" encoding=\"utf-8\"?>");
+				f.WriteLine("<KASA_RAPORU>");
+			}
+			if(cbRtype.SelectedIndex != 2)
+			{
+				WriteRow(f,false);
 				if(menuItem8.Checked==true) 
 				{
-					f.WriteLine("<td>Tarih</td>");
+					WriteCell(f,"","Tarih");
 				}
 				if(menuItem9.Checked==true) 
 				{
-					f.WriteLine("<td>İşlem Türü</td>");
+					WriteCell(f,"","İşlem Türü");
 				}
 				if(menuItem10.Checked==true) 
 				{
-					f.WriteLine("<td>Gelir</td><td>Tür</td>");
+					WriteCell(f,"","Gelir");
+					WriteCell(f,"","Tür");
 				}
 				if(menuItem11.Checked==true) 
 				{
-					f.WriteLine("<td>Gider</td><td>Tür</td>");
+					WriteCell(f,"","Gider");
+					WriteCell(f,"","Tür");
 				}
 				if(menuItem12.Checked==true) 
 				{
-					f.WriteLine("<td>Açıklama</td>");
+					WriteCell(f,"","Açıklama");
 				}
 				if(menuItem13.Checked==true) 
 				{
-					f.WriteLine("<td>Evrak No</td>");
+					WriteCell(f,"","Evrak No");
 				}
-				f.WriteLine("</tr>");
+				WriteRow(f,true);
 			}
-			if(cbGroupBy.SelectedIndex == 0)
+			if(DatabaseHelper.ReturnValues("Select * from KASA Where "+cond,"Order By "+orderby,ref ob,ref tt))
 			{
-				if(DatabaseHelper.ReturnValues("Select * from KASA Where "+cond,"Order By "+orderby,ref ob,ref tt))
+				for(int co=0;co<tt.Rows.Count;co++)
 				{
-					for(int co=0;co<tt.Rows.Count;co++)
+					if(group != "")
 					{
-						f.WriteLine("<tr>");
-						if(menuItem8.Checked==true) 
+						// Grup değeri değişince başlık yazılır
+						object gval = tt.Rows[co][group];
+						string title = gval.ToString();
+						if(gval != DBNull.Value && group == "KTAR")
 						{
-							f.WriteLine("<td>"+Convert.ToDateTime(tt.Rows[co][8]).ToString("dd-MM-yyyy")+"</td>");
+							title = Convert.ToDateTime(gval).ToString("dd-MM-yyyy");
 						}
-						if(menuItem9.Checked==true) 
+						else if(gval != DBNull.Value && group != "ISLTUR")
 						{
-							f.WriteLine("<td>"+tt.Rows[co][1].ToString()+"</td>");
+							title = currencies[Convert.ToInt32(gval)];
 						}
-						if(menuItem10.Checked==true) 
+						if(co == 0 || title != lastTitle)
 						{
-							if(tt.Rows[co][2] != System.DBNull.Value)
+							if(cbRtype.SelectedIndex == 0)
 							{
-								cr=Convert.ToInt32(tt.Rows[co][3]);
-								f.WriteLine("<td>"+tt.Rows[co][2].ToString()+"</td>");
-								if(cr==0)
-								{
-									f.WriteLine("<td>YTL</td>");
-								}
-								else if(cr==1)
-								{
-									f.WriteLine("<td>EURO</td>");
-								}
-								else if(cr==2)
-								{
-									f.WriteLine("<td>USD</td>");
-								}
+								f.WriteLine("<tr><td colspan=\""+ColumnCount()+"\"><b>"+title+"</b></td></tr>");
+							}
+							else if(cbRtype.SelectedIndex == 1)
+							{
+								WriteCell(f,"",title);
+								WriteRow(f,true);
 							}
 							else
 							{
-								f.WriteLine("<td> </td>");
-								f.WriteLine("<td> </td>");
+								if(co > 0) f.WriteLine("</GRUP>");
+								f.WriteLine("<GRUP "+group+"=\""+SecurityElement.Escape(title)+"\">");
 							}
+							lastTitle = title;
 						}
-						if(menuItem11.Checked==true) 
-						{
-							if(tt.Rows[co][4] != DBNull.Value)
-							{
-								cr=Convert.ToInt32(tt.Rows[co][5]);	
-								f.WriteLine("<td>"+tt.Rows[co][4].ToString()+"</td>");
-								if(cr==0)
-								{
-									f.WriteLine("<td>YTL</td>");
-								}
-								else if(cr==1)
-								{
-									f.WriteLine("<td>EURO</td>");
-								}
-								else if(cr==2)
-								{
-									f.WriteLine("<td>USD</td>");
-								}
-							}
-							else
-							{
-								f.WriteLine("<td> </td>");
-								f.WriteLine("<td> </td>");
-							}
-						}
-						if(menuItem12.Checked==true) 
-						{
-							f.WriteLine("<td>"+tt.Rows[co][6].ToString()+"</td>");
-						}
-						if(menuItem13.Checked==true) 
-						{
-							f.WriteLine("<td>"+tt.Rows[co][7].ToString()+"</td>");
-						}
-							f.WriteLine("</tr>");
 					}
+					WriteRow(f,false);
+					if(menuItem8.Checked==true) 
+					{
+						WriteCell(f,"KTAR",Convert.ToDateTime(tt.Rows[co][8]).ToString("dd-MM-yyyy"));
+					}
+					if(menuItem9.Checked==true) 
+					{
+						WriteCell(f,"ISLTUR",tt.Rows[co][1].ToString());
+					}
+					if(menuItem10.Checked==true) 
+					{
+						if(tt.Rows[co][2] != System.DBNull.Value)
+						{
+							cr=Convert.ToInt32(tt.Rows[co][3]);
+							WriteCell(f,"GELIR",tt.Rows[co][2].ToString());
+							if(cr==0)
+							{
+								WriteCell(f,"GETYPE","YTL");
+							}
+							else if(cr==1)
+							{
+								WriteCell(f,"GETYPE","EURO");
+							}
+							else if(cr==2)
+							{
+								WriteCell(f,"GETYPE","USD");
+							}
+						}
+						else
+						{
+							WriteCell(f,"GELIR"," ");
+							WriteCell(f,"GETYPE"," ");
+						}
+					}
+					if(menuItem11.Checked==true) 
+					{
+						if(tt.Rows[co][4] != DBNull.Value)
+						{
+							cr=Convert.ToInt32(tt.Rows[co][5]);	
+							WriteCell(f,"GIDER",tt.Rows[co][4].ToString());
+							if(cr==0)
+							{
+								WriteCell(f,"GITYPE","YTL");
+							}
+							else if(cr==1)
+							{
+								WriteCell(f,"GITYPE","EURO");
+							}
+							else if(cr==2)
+							{
+								WriteCell(f,"GITYPE","USD");
+							}
+						}
+						else
+						{
+							WriteCell(f,"GIDER"," ");
+							WriteCell(f,"GITYPE"," ");
+						}
+					}
+					if(menuItem12.Checked==true) 
+					{
+						WriteCell(f,"ACIKLAMA",tt.Rows[co][6].ToString());
+					}
+					if(menuItem13.Checked==true) 
+					{
+						WriteCell(f,"EVRAKNO",tt.Rows[co][7].ToString());
+					}
+					WriteRow(f,true);
+				}
+				if(cbRtype.SelectedIndex == 2 && group != "" && tt.Rows.Count > 0)
+				{
+					f.WriteLine("</GRUP>");
 				}
 			}
 			tt.Clear();
@@ -816,8 +871,65 @@ namespace CashBook
 				f.WriteLine("</body>");
 				f.WriteLine("</html>");
 			}
+			else if(cbRtype.SelectedIndex == 2)
+			{
+				f.WriteLine("</KASA_RAPORU>");
+			}
 			f.Close();
 			MessageBox.Show("ok.");
+		}
+
+		// CSV satırının hücreleri
+		private List<string> csvCells = new List<string>();
+
+		// Rapor tipine göre bir hücre: HTML'de td, CSV'de satıra eklenir, XML'de alan adında element
+		private void WriteCell(StreamWriter f, string field, string value)
+		{
+			if(cbRtype.SelectedIndex == 0)
+			{
+				f.WriteLine("<td>"+value+"</td>");
+			}
+			else if(cbRtype.SelectedIndex == 1)
+			{
+				if(value.IndexOfAny(new char[]{';','"','\n'}) >= 0)
+				{
+					value = "\""+value.Replace("\"","\"\"")+"\"";
+				}
+				csvCells.Add(value);
+			}
+			else
+			{
+				f.WriteLine("<"+field+">"+SecurityElement.Escape(value)+"</"+field+">");
+			}
+		}
+
+		// Satır başı ve sonu: HTML'de tr, XML'de KASA elementi, CSV'de hücreler ';' ile ayrılmış bir satır
+		private void WriteRow(StreamWriter f, bool end)
+		{
+			if(cbRtype.SelectedIndex == 0)
+			{
+				f.WriteLine(end ? "</tr>" : "<tr>");
+			}
+			else if(cbRtype.SelectedIndex == 2)
+			{
+				f.WriteLine(end ? "</KASA>" : "<KASA>");
+			}
+			else if(end)
+			{
+				f.WriteLine(String.Join(";",csvCells.ToArray()));
+				csvCells.Clear();
+			}
+		}
+
+		// Seçili alanların tablo sütunu sayısı (Gelir ve Gider tutar ve tür olarak iki sütun)
+		private int ColumnCount()
+		{
+			int span = 0;
+			foreach(MenuItem m in menuItem7.MenuItems)
+			{
+				if(m.Checked) span += (m == menuItem10 || m == menuItem11) ? 2 : 1;
+			}
+			return span;
 		}
 
 		private void menuItem8_Click(object sender, System.EventArgs e)
