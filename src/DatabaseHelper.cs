@@ -155,6 +155,7 @@ namespace CashBook
             }
             catch (Exception err)
             {
+                scmd.Dispose();
                 MessageBox.Show("InsertRecord : " + err.Message);
                 return false;
             }
@@ -231,6 +232,7 @@ namespace CashBook
             }
             catch (Exception err)
             {
+                scmd.Dispose();
                 MessageBox.Show("UpdateRecord : " + err.Message + "");
                 return false;
             }
@@ -324,6 +326,7 @@ namespace CashBook
             }
             catch (Exception err)
             {
+                scmd.Dispose();
                 MessageBox.Show("GetRecCountWithCondition : " + err.Message + "");
                 return dbKayit;
             }
@@ -347,6 +350,7 @@ namespace CashBook
             }
             catch (Exception err)
             {
+                scmd.Dispose();
                 MessageBox.Show("DeleteAllOf : " + err.Message + "");
                 return dbKayit;
             }
@@ -372,6 +376,7 @@ namespace CashBook
             }
             catch (Exception err)
             {
+                scmd.Dispose();
                 MessageBox.Show("DeleteRecordWithCondition : " + err.Message + "");
                 return dbKayit;
             }
@@ -395,6 +400,7 @@ namespace CashBook
             }
             catch (Exception err)
             {
+                scmd.Dispose();
                 MessageBox.Show("GetRecCount : " + err.Message + "");
                 return db_kayit;
             }
@@ -420,11 +426,13 @@ namespace CashBook
                 }
                 else
                 {
+                    scmd.Dispose();
                     return 0;
                 }
             }
             catch (Exception err)
             {
+                scmd.Dispose();
                 MessageBox.Show("GetLastRecID : " + err.Message + "");
                 return GetRID;
             }
@@ -459,6 +467,7 @@ namespace CashBook
             }
             catch(Exception err)
             {
+                scmd.Dispose();
                 MessageBox.Show("IncRecID : " + err.Message + "");
                 return 0;
             }
@@ -483,6 +492,7 @@ namespace CashBook
             }
             catch (Exception err)
             {
+                myAdapter.Dispose();
                 MessageBox.Show("ReturnValues : " + err.Message + "");
                 return false;
             }
@@ -506,6 +516,7 @@ namespace CashBook
             }
             catch (Exception err)
             {
+                scmd.Dispose();
                 MessageBox.Show("SimpleSQL : " + err.Message + "");
                 return null;
             }
@@ -528,6 +539,7 @@ namespace CashBook
             }
             catch (Exception err)
             {
+                scmd.Dispose();
                 MessageBox.Show("UpdateSimpleSQL : " + err.Message + "");
                 return false;
             }

@@ -707,175 +707,181 @@ namespace CashBook
 			}
 			string[] ext = {"htm","csv","xml"};
 			StreamWriter f = new StreamWriter("test."+ext[cbRtype.SelectedIndex]);
-			if(cbRtype.SelectedIndex == 0)
+			try
 			{
-				f.WriteLine("<head>");
-				f.WriteLine("<meta http-equiv=\"Content-Language\" content=\"tr\" />");
-				f.WriteLine("<meta http-equiv=\"Content-Type\" content=\"text/html; charset=utf-8\" />");
-				f.WriteLine("<title>KASA RAPORU</title>");
-				f.WriteLine("</head>");
-				f.WriteLine("<body>");
-				f.WriteLine("<table border=\"1\">");
-			}
-			else if(cbRtype.SelectedIndex == 2)
-			{
-				f.WriteLine("<?xml version=\"1.0\" encoding=\"utf-8\"?>");
-				f.WriteLine("<KASA_RAPORU>");
-			}
-			if(cbRtype.SelectedIndex != 2)
-			{
-				WriteRow(f,false);
-				if(menuItem8.Checked==true) 
+				if(cbRtype.SelectedIndex == 0)
 				{
-					WriteCell(f,"","Tarih");
+					f.WriteLine("<head>");
+					f.WriteLine("<meta http-equiv=\"Content-Language\" content=\"tr\" />");
+					f.WriteLine("<meta http-equiv=\"Content-Type\" content=\"text/html; charset=utf-8\" />");
+					f.WriteLine("<title>KASA RAPORU</title>");
+					f.WriteLine("</head>");
+					f.WriteLine("<body>");
+					f.WriteLine("<table border=\"1\">");
 				}
-				if(menuItem9.Checked==true) 
+				else if(cbRtype.SelectedIndex == 2)
 				{
-					WriteCell(f,"","İşlem Türü");
+					f.WriteLine("<?xml version=\"1.0\" encoding=\"utf-8\"?>");
+					f.WriteLine("<KASA_RAPORU>");
 				}
-				if(menuItem10.Checked==true) 
+				if(cbRtype.SelectedIndex != 2)
 				{
-					WriteCell(f,"","Gelir");
-					WriteCell(f,"","Tür");
-				}
-				if(menuItem11.Checked==true) 
-				{
-					WriteCell(f,"","Gider");
-					WriteCell(f,"","Tür");
-				}
-				if(menuItem12.Checked==true) 
-				{
-					WriteCell(f,"","Açıklama");
-				}
-				if(menuItem13.Checked==true) 
-				{
-					WriteCell(f,"","Evrak No");
-				}
-				WriteRow(f,true);
-			}
-			if(DatabaseHelper.ReturnValues("Select * from KASA Where "+cond,"Order By "+orderby,ref ob,ref tt))
-			{
-				for(int co=0;co<tt.Rows.Count;co++)
-				{
-					if(group != "")
-					{
-						// Grup değeri değişince başlık yazılır
-						object gval = tt.Rows[co][group];
-						string title = gval.ToString();
-						if(gval != DBNull.Value && group == "KTAR")
-						{
-							title = Convert.ToDateTime(gval).ToString("dd-MM-yyyy");
-						}
-						else if(gval != DBNull.Value && group != "ISLTUR")
-						{
-							title = currencies[Convert.ToInt32(gval)];
-						}
-						if(co == 0 || title != lastTitle)
-						{
-							if(cbRtype.SelectedIndex == 0)
-							{
-								f.WriteLine("<tr><td colspan=\""+ColumnCount()+"\"><b>"+title+"</b></td></tr>");
-							}
-							else if(cbRtype.SelectedIndex == 1)
-							{
-								WriteCell(f,"",title);
-								WriteRow(f,true);
-							}
-							else
-							{
-								if(co > 0) f.WriteLine("</GRUP>");
-								f.WriteLine("<GRUP "+group+"=\""+SecurityElement.Escape(title)+"\">");
-							}
-							lastTitle = title;
-						}
-					}
 					WriteRow(f,false);
 					if(menuItem8.Checked==true) 
 					{
-						WriteCell(f,"KTAR",Convert.ToDateTime(tt.Rows[co][8]).ToString("dd-MM-yyyy"));
+						WriteCell(f,"","Tarih");
 					}
 					if(menuItem9.Checked==true) 
 					{
-						WriteCell(f,"ISLTUR",tt.Rows[co][1].ToString());
+						WriteCell(f,"","İşlem Türü");
 					}
 					if(menuItem10.Checked==true) 
 					{
-						if(tt.Rows[co][2] != System.DBNull.Value)
-						{
-							cr=Convert.ToInt32(tt.Rows[co][3]);
-							WriteCell(f,"GELIR",tt.Rows[co][2].ToString());
-							if(cr==0)
-							{
-								WriteCell(f,"GETYPE","YTL");
-							}
-							else if(cr==1)
-							{
-								WriteCell(f,"GETYPE","EURO");
-							}
-							else if(cr==2)
-							{
-								WriteCell(f,"GETYPE","USD");
-							}
-						}
-						else
-						{
-							WriteCell(f,"GELIR"," ");
-							WriteCell(f,"GETYPE"," ");
-						}
+						WriteCell(f,"","Gelir");
+						WriteCell(f,"","Tür");
 					}
 					if(menuItem11.Checked==true) 
 					{
-						if(tt.Rows[co][4] != DBNull.Value)
-						{
-							cr=Convert.ToInt32(tt.Rows[co][5]);	
-							WriteCell(f,"GIDER",tt.Rows[co][4].ToString());
-							if(cr==0)
-							{
-								WriteCell(f,"GITYPE","YTL");
-							}
-							else if(cr==1)
-							{
-								WriteCell(f,"GITYPE","EURO");
-							}
-							else if(cr==2)
-							{
-								WriteCell(f,"GITYPE","USD");
-							}
-						}
-						else
-						{
-							WriteCell(f,"GIDER"," ");
-							WriteCell(f,"GITYPE"," ");
-						}
+						WriteCell(f,"","Gider");
+						WriteCell(f,"","Tür");
 					}
 					if(menuItem12.Checked==true) 
 					{
-						WriteCell(f,"ACIKLAMA",tt.Rows[co][6].ToString());
+						WriteCell(f,"","Açıklama");
 					}
 					if(menuItem13.Checked==true) 
 					{
-						WriteCell(f,"EVRAKNO",tt.Rows[co][7].ToString());
+						WriteCell(f,"","Evrak No");
 					}
 					WriteRow(f,true);
 				}
-				if(cbRtype.SelectedIndex == 2 && group != "" && tt.Rows.Count > 0)
+				if(DatabaseHelper.ReturnValues("Select * from KASA Where "+cond,"Order By "+orderby,ref ob,ref tt))
 				{
-					f.WriteLine("</GRUP>");
+					for(int co=0;co<tt.Rows.Count;co++)
+					{
+						if(group != "")
+						{
+							// Grup değeri değişince başlık yazılır
+							object gval = tt.Rows[co][group];
+							string title = gval.ToString();
+							if(gval != DBNull.Value && group == "KTAR")
+							{
+								title = Convert.ToDateTime(gval).ToString("dd-MM-yyyy");
+							}
+							else if(gval != DBNull.Value && group != "ISLTUR")
+							{
+								title = currencies[Convert.ToInt32(gval)];
+							}
+							if(co == 0 || title != lastTitle)
+							{
+								if(cbRtype.SelectedIndex == 0)
+								{
+									f.WriteLine("<tr><td colspan=\""+ColumnCount()+"\"><b>"+title+"</b></td></tr>");
+								}
+								else if(cbRtype.SelectedIndex == 1)
+								{
+									WriteCell(f,"",title);
+									WriteRow(f,true);
+								}
+								else
+								{
+									if(co > 0) f.WriteLine("</GRUP>");
+									f.WriteLine("<GRUP "+group+"=\""+SecurityElement.Escape(title)+"\">");
+								}
+								lastTitle = title;
+							}
+						}
+						WriteRow(f,false);
+						if(menuItem8.Checked==true) 
+						{
+							WriteCell(f,"KTAR",Convert.ToDateTime(tt.Rows[co][8]).ToString("dd-MM-yyyy"));
+						}
+						if(menuItem9.Checked==true) 
+						{
+							WriteCell(f,"ISLTUR",tt.Rows[co][1].ToString());
+						}
+						if(menuItem10.Checked==true) 
+						{
+							if(tt.Rows[co][2] != System.DBNull.Value)
+							{
+								cr=Convert.ToInt32(tt.Rows[co][3]);
+								WriteCell(f,"GELIR",tt.Rows[co][2].ToString());
+								if(cr==0)
+								{
+									WriteCell(f,"GETYPE","YTL");
+								}
+								else if(cr==1)
+								{
+									WriteCell(f,"GETYPE","EURO");
+								}
+								else if(cr==2)
+								{
+									WriteCell(f,"GETYPE","USD");
+								}
+							}
+							else
+							{
+								WriteCell(f,"GELIR"," ");
+								WriteCell(f,"GETYPE"," ");
+							}
+						}
+						if(menuItem11.Checked==true) 
+						{
+							if(tt.Rows[co][4] != DBNull.Value)
+							{
+								cr=Convert.ToInt32(tt.Rows[co][5]);	
+								WriteCell(f,"GIDER",tt.Rows[co][4].ToString());
+								if(cr==0)
+								{
+									WriteCell(f,"GITYPE","YTL");
+								}
+								else if(cr==1)
+								{
+									WriteCell(f,"GITYPE","EURO");
+								}
+								else if(cr==2)
+								{
+									WriteCell(f,"GITYPE","USD");
+								}
+							}
+							else
+							{
+								WriteCell(f,"GIDER"," ");
+								WriteCell(f,"GITYPE"," ");
+							}
+						}
+						if(menuItem12.Checked==true) 
+						{
+							WriteCell(f,"ACIKLAMA",tt.Rows[co][6].ToString());
+						}
+						if(menuItem13.Checked==true) 
+						{
+							WriteCell(f,"EVRAKNO",tt.Rows[co][7].ToString());
+						}
+						WriteRow(f,true);
+					}
+					if(cbRtype.SelectedIndex == 2 && group != "" && tt.Rows.Count > 0)
+					{
+						f.WriteLine("</GRUP>");
+					}
+				}
+				tt.Clear();
+				tt.Dispose();
+				if(cbRtype.SelectedIndex == 0)
+				{
+					f.WriteLine("</table>");
+					f.WriteLine("</body>");
+					f.WriteLine("</html>");
+				}
+				else if(cbRtype.SelectedIndex == 2)
+				{
+					f.WriteLine("</KASA_RAPORU>");
 				}
 			}
-			tt.Clear();
-			tt.Dispose();
-			if(cbRtype.SelectedIndex == 0)
+			finally
 			{
-				f.WriteLine("</table>");
-				f.WriteLine("</body>");
-				f.WriteLine("</html>");
+				f.Close();
 			}
-			else if(cbRtype.SelectedIndex == 2)
-			{
-				f.WriteLine("</KASA_RAPORU>");
-			}
-			f.Close();
 			MessageBox.Show("ok.");
 		}
 

@@ -16,8 +16,12 @@ namespace CashBook.Tests
         {
             DatabaseHelper.GetAxPath();
             File.WriteAllBytes(Path.Combine(DatabaseHelper.AppPath, "cymenex.sdf"), new byte[0]);
-            DatabaseHelper.UpdateSimpleSQL(File.ReadAllText(Path.Combine(DatabaseHelper.AppPath, "cymenex.sql")));
-            DatabaseHelper.ReadAdj();
+            // Yapılandırılan dosya yanında olunca bağlantı mesajsız açılır
+            Assert.Empty(CloseDialogs(() =>
+            {
+                DatabaseHelper.UpdateSimpleSQL(File.ReadAllText(Path.Combine(DatabaseHelper.AppPath, "cymenex.sql")));
+                DatabaseHelper.ReadAdj();
+            }));
         }
 
         // Boş tablolar
