@@ -881,6 +881,7 @@ namespace CashBook
 			finally
 			{
 				f.Close();
+				csvCells.Clear();
 			}
 			MessageBox.Show("ok.");
 		}
