@@ -32,7 +32,7 @@ namespace CashBook
         //Ayar Parametrelerini Okuyoruz
         static public void ReadAdj()
         {
-            if (ConenctDB())
+            if (ConnectDB())
             {
                 SQLDF = (string)SimpleSQL("select sqldf from ayarlar");
             }
@@ -41,7 +41,7 @@ namespace CashBook
         }
 
         // Bütün modüllerde kullanılacağı için boş conncetion oluşurup durmaması için statik connection açıyorum
-        static public bool ConenctDB()
+        static public bool ConnectDB()
         {
             if (scon == null)//Connection yaratıldı mı? yoksa
             {
@@ -88,7 +88,7 @@ namespace CashBook
         //""TableName"" Tablosuna Ekleme Fonksiyonu
         static public bool InsertRecord(string TableName, object Values)
         {
-            if (!ConenctDB())
+            if (!ConnectDB())
             {
                 return false;
             }
@@ -164,7 +164,7 @@ namespace CashBook
         //"TableName" Tablosunda Güncelleme Fonksiyonu
         static public bool UpdateRecord(string TableName, object Values, string[] Fields, string Conditions)
         {
-            if (!ConenctDB())
+            if (!ConnectDB())
             {
                 return false;
             }
@@ -309,7 +309,7 @@ namespace CashBook
         #region GetRecCountWithCondition
         static public int GetRecCountWithCondition(string TableName, ref object[,] Conditions)
         {
-            if (!ConenctDB())
+            if (!ConnectDB())
             {
                 return 0;
             } 
@@ -336,7 +336,7 @@ namespace CashBook
         #region DeleteAllOf
         static public int DeleteAllOf(string TableName)
         {
-            if (!ConenctDB())
+            if (!ConnectDB())
             {
                 return 0;
             }
@@ -361,7 +361,7 @@ namespace CashBook
         #region DeleteRecordWithCondition
         static public int DeleteRecordWithCondition(string TableName, ref object[,] Conditions)
         {
-            if (!ConenctDB())
+            if (!ConnectDB())
             {
                 return 0;
             }
@@ -386,7 +386,7 @@ namespace CashBook
         #region GetRecCount
         static public int GetRecCount(string TableName)
         { 
-            if (!ConenctDB())
+            if (!ConnectDB())
             {
                 return 0;
             }
@@ -410,7 +410,7 @@ namespace CashBook
         #region GetLastRecID
         static public int GetLastRecID(string TableName)
         {
-            if (!ConenctDB())
+            if (!ConnectDB())
             {
                 return 0;
             } 
@@ -443,7 +443,7 @@ namespace CashBook
         #region IncRecID
         static public int IncRecID(string TableName)
         {
-            if (!ConenctDB())
+            if (!ConnectDB())
             {
                 return 0;
             } 
@@ -478,7 +478,7 @@ namespace CashBook
 
         static public bool ReturnValues(string SQLSelect, string SOrderBY, ref object[,] Conditions, ref DataTable FValues)
         {
-            if (!ConenctDB())
+            if (!ConnectDB())
             {
                 return false;
             }
@@ -502,7 +502,7 @@ namespace CashBook
         #region SimpleSQL
         static public Object SimpleSQL(string sql)
         {
-            if (!ConenctDB())
+            if (!ConnectDB())
             {
                 return false;
             }
@@ -526,7 +526,7 @@ namespace CashBook
         #region UpdateSimpleSQL
         static public bool UpdateSimpleSQL(string sql)
         {
-            if (!ConenctDB())
+            if (!ConnectDB())
             {
                 return false;
             }

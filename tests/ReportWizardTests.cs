@@ -85,7 +85,7 @@ namespace CashBook.Tests
             DatabaseHelper.scon = null;
             DatabaseHelper.AppPath = Environment.CurrentDirectory;
             bool connected = true;
-            var dialogs = TestDatabase.CloseDialogs(() => connected = DatabaseHelper.ConenctDB());
+            var dialogs = TestDatabase.CloseDialogs(() => connected = DatabaseHelper.ConnectDB());
             DatabaseHelper.scon = scon;
             DatabaseHelper.AppPath = appPath;
             Assert.False(connected);
