@@ -23,7 +23,7 @@ namespace CashBook
         static public string SQLDF;
 
         // Projeyi çalıştırığımız yolu öğreniyoruz ve veritabanı bağlantı bilgisini hazırlıyoruz
-        static public void GetAxPath()
+        static public void GetAppPath()
         {
             AppPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName);
             DBPath = "Data Source=" + AppPath + "\\cymenex.sdf;";

@@ -9,7 +9,7 @@ namespace CashBook
         [STAThread]
         static void Main()
         {
-            DatabaseHelper.GetAxPath();
+            DatabaseHelper.GetAppPath();
             DatabaseHelper.ReadAdj();
             Application.Run(new ReportWizard());
         }

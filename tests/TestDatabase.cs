@@ -14,7 +14,7 @@ namespace CashBook.Tests
     {
         static TestDatabase()
         {
-            DatabaseHelper.GetAxPath();
+            DatabaseHelper.GetAppPath();
             File.WriteAllBytes(Path.Combine(DatabaseHelper.AppPath, "cymenex.sdf"), new byte[0]);
             // Yapılandırılan dosya yanında olunca bağlantı mesajsız açılır
             Assert.Empty(CloseDialogs(() =>
