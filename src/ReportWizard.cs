@@ -484,7 +484,7 @@ namespace CashBook
 			//
 			InitializeComponent();
 		}
-		private void PrepareCnx()
+		private void PrepareConditionPanel()
 		{
 			if(cbFields.SelectedIndex == 0)
 			{
@@ -621,7 +621,7 @@ namespace CashBook
 			cbOrderBy.SelectedIndex = 0;
 			cbGroupBy.SelectedIndex = 0;
 			cbRtype.SelectedIndex = 0;
-			PrepareCnx();
+			PrepareConditionPanel();
 			lstCond.Items.Clear();
 			batarihi.Value = DateTime.Today;
 			bitarihi.Value = DateTime.Today;
@@ -634,7 +634,7 @@ namespace CashBook
 
 		private void cbFields_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			PrepareCnx();
+			PrepareConditionPanel();
 		}
 
 		private void menuItem5_Click(object sender, System.EventArgs e)
