@@ -591,11 +591,11 @@ namespace CashBook
         #endregion
 
         #region Doldur_Islem_Tur
-        static public void FillIslTur2(string __Field, ref ComboBox _Control, string Condx)
+        static public void FillIslTur2(string _Tur, ref ComboBox _Control, string Condx)
         {
             _Control.Items.Clear();
             DataTable theVal = new DataTable();
-            object[,] Cond = new object[1, 3] { { "TUR", Condx, __Field } };
+            object[,] Cond = new object[1, 3] { { "TUR", Condx, _Tur } };
             if (ReturnValues("Select ISL_TUR from islem_turleri", "Order By ISL_TUR", ref Cond, ref theVal))
             {
                 for (int i = 0; i < theVal.Rows.Count; i++)
